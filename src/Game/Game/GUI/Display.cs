@@ -8,10 +8,10 @@ namespace MiniShooting.Game.GUI
 {
 	sealed class Display
 	{
-		public static readonly Display Instance = new Display();
-
 		/// <summary>ウインドウのデフォルトサイズ</summary>
 		public static readonly Size2 DefaultSize = new Size2(500, 300);
+
+		public static readonly Display Instance = new Display();
 
 		readonly Form form;
 		readonly DisplayRenderer renderer;

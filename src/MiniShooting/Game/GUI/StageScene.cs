@@ -802,7 +802,7 @@ namespace MiniShooting.Game.GUI
                 }
 
                 //弾とプレイヤーの当たり判定
-                if (new SharpDX.RectangleF(shot.X, shot.Y, 20, 20).Intersects((SharpDX.RectangleF)PlayerState.Instance.Rect)&&
+                if (new SharpDX.RectangleF(shot.X, shot.Y, 20, 20).Intersects(new SharpDX.RectangleF(PlayerState.Instance.Rect.X, PlayerState.Instance.Rect.Y, PlayerState.Instance.Rect.Width, PlayerState.Instance.Rect.Height))&&
                     PlayerState.Instance.NoDamageDelay==0)
                 {
                     PlayerState.Instance.NowHp -= shot.Power;

@@ -119,7 +119,7 @@ namespace MiniShooting.Game.GUI
 
             public void Updata(Point cursor)
             {
-                IsSelect = Rect.Contains(cursor);
+                IsSelect = Rect.Contains(cursor.X, cursor.Y);
             }
 
             public void Render(DisplayRenderer dr)
@@ -154,7 +154,7 @@ namespace MiniShooting.Game.GUI
 
             public void Updata(Point cursor)
             {
-                IsSelect = Rect.Contains(cursor);
+                IsSelect = Rect.Contains(cursor.X, cursor.Y);
             }
 
             public void Render(DisplayRenderer dr)

@@ -83,7 +83,7 @@ namespace MiniShooting.Game.GUI
 
             public void ViewUpdata(Point cursor)
             {
-                IsSelect = rect.Contains(cursor);
+                IsSelect = rect.Contains(cursor.X, cursor.Y);
             }
 
             public void Render(DisplayRenderer dr)
