@@ -64,16 +64,17 @@ namespace MiniShooting.Tests
 		public void StageSelectUpMenusSpend100GoldOnlyWhenItIsThere()
 		{
 			GameData.Instance.Reset();
-			PlayerState.Instance.Gold = 150;
+			PlayerState.Instance.Gold = 100;
 			Display.Instance.Scene = new StageSelectScene();
 
 			Play.Click(110, 40); // Hp Up
 			Assert.Equal(11, PlayerState.Instance.MaxHp);
-			Assert.Equal(50, PlayerState.Instance.Gold);
+			Assert.Equal(0, PlayerState.Instance.Gold);
 
+			PlayerState.Instance.Gold = 99;
 			Play.Click(110, 60); // 力 Up, 金が足りない
 			Assert.Equal(1, PlayerState.Instance.Power);
-			Assert.Equal(50, PlayerState.Instance.Gold);
+			Assert.Equal(99, PlayerState.Instance.Gold);
 
 			PlayerState.Instance.Gold = 100;
 			Play.Click(110, 60);
