@@ -86,11 +86,10 @@ namespace SharpDX.Direct2D1
 
 		public void DrawText(string text, DirectWrite.TextFormat textFormat, RectangleF layoutRect, SolidColorBrush brush)
 		{
-			using(var font = new Drawing.Font(textFormat.FontFamilyName, textFormat.FontSize, Drawing.GraphicsUnit.Pixel))
 			using(var textBrush = new Drawing.SolidBrush(ToDrawing(brush.Color)))
 			{
 				this.ApplyTransform();
-				this.graphics.DrawString(text, font, textBrush, ToDrawing(layoutRect));
+				this.graphics.DrawString(text, textFormat.Font, textBrush, ToDrawing(layoutRect));
 			}
 		}
 
@@ -134,16 +133,15 @@ namespace SharpDX.DirectWrite
 	{
 	}
 
+	/// <summary>文字の書式: フォントは一度だけ作る</summary>
 	public class TextFormat
 	{
+		internal readonly Drawing.Font Font;
+
 		public TextFormat(Factory factory, string fontFamilyName, float fontSize)
 		{
-			this.FontFamilyName = fontFamilyName;
-			this.FontSize = fontSize;
+			this.Font = new Drawing.Font(fontFamilyName, fontSize, Drawing.GraphicsUnit.Pixel);
 		}
-
-		public string FontFamilyName { get; private set; }
-		public float FontSize { get; private set; }
 	}
 }
 
