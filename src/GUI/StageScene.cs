@@ -814,9 +814,9 @@ namespace MiniShooting.Game.GUI
 
         private float GetRotation(float targetX, float targetY, float myX, float myY)
         {
-            float dx = targetY - myY;
-            float dy = targetX - myX;
-            float radian = (float)Math.Atan2(dx, dy);
+            float dy = targetY - myY;
+            float dx = targetX - myX;
+            float radian = (float)Math.Atan2(dy, dx);
             return radian * 180 / (float)Math.PI;
         }
 
