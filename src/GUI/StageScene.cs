@@ -847,17 +847,14 @@ namespace MiniShooting.Game.GUI
             PlayerState.Instance.ShotDelay -= 1;
 
             //右クリックで連射を切り替え
-            if (UseMouseButtonEx.GetAtt(UseMouseButton.Right).NowState ==
+            if (UseMouseButton.Right.GetAtt().NowState ==
                 UseMouseState.StartPress)
             {
-                PlayerState.Instance.IsAutoShot =
-                    PlayerState.Instance.IsAutoShot == true
-                    ? false
-                    : true;
+                PlayerState.Instance.IsAutoShot = !PlayerState.Instance.IsAutoShot;
             }
 
             if (
-                (UseMouseButtonEx.GetAtt(UseMouseButton.Left).NowState == UseMouseState.StartPress) |
+                (UseMouseButton.Left.GetAtt().NowState == UseMouseState.StartPress) |
                 (PlayerState.Instance.IsAutoShot == true))
             {
                 if (PlayerState.Instance.ShotDelay != 0)
