@@ -880,7 +880,7 @@ namespace MiniShooting.Game.GUI
                 var shot = PlayerShot.List[i];
                 shot.X += 5;
 
-                if (shot.X >= 500)
+                if (shot.X >= Display.DefaultSize.Width)
                 {
                     PlayerShot.List.Remove(shot);
                 }
